@@ -69,11 +69,20 @@ namespace CobjEvent
 				EventTex.SetTexUV (i, 256 * i, dNum, 256, 256);
 			//タイトル用テクスチャを作成
 			TitleTex = new Tex2D (1, pathT, 1024, 1024, 0, 0, 512, 32);
-			TitleTex.SetTexUV (0, iR, iD, 512, 32);
+			TitleTex.SetTexUV (0, iR * 512, iD * 32, 512, 32);
+			//文章を設定
+			Text.SetText (Eve.GetMainMessageData (eventnum));
 		}
 		//--Main
 		public void Draw ()
 		{
+			if (CurMode != 0)
+				return;
+			for (int i = 0; i < SystemTex.Length; i++)
+				SystemTex [i].Draw ();
+			EventTex.Draw ();
+			TitleTex.Draw ();
+			Text.Draw ();
 		}
 
 		public void Calc ()
@@ -150,9 +159,9 @@ namespace CobjEvent
 				sr.Dispose ();
 			}
 
-			public String GetMainMessageData ()
+			public String GetMainMessageData (int num)
 			{
-				return (Data [0]);
+				return (Data [num]);
 			}
 
 			public void Dispose ()
