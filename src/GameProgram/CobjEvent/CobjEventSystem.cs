@@ -61,7 +61,6 @@ namespace CobjEvent
 			//Texture用のパスを作成するよ
 			String path = FolderPath + "/m" + num.ToString () + ".png";
 			String pathT = FolderPath + "/title1.png";
-			int iD = eventnum / 2;
 			int iR = eventnum % 2;
 			//ストーリー用テクスチャを作成
 			EventTex = new Tex2D (2, path, 512, 512, 0, 0, 256, 256);
@@ -69,7 +68,7 @@ namespace CobjEvent
 				EventTex.SetTexUV (i, 256 * i, dNum, 256, 256);
 			//タイトル用テクスチャを作成
 			TitleTex = new Tex2D (1, pathT, 1024, 1024, 0, 0, 512, 32);
-			TitleTex.SetTexUV (0, iR * 512, iD * 32, 512, 32);
+			TitleTex.SetTexUV (0, iR * 512, num * 32, 512, 32);
 			//文章を設定
 			Text.SetText (Eve.GetMainMessageData (eventnum));
 		}
